@@ -66,3 +66,18 @@ namespace NinjaTrader.NinjaScript.Indicators
         #endregion
     }
 }
+
+#region NinjaScript generated code. Neither change nor remove.
+
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator : NinjaTrader.NinjaScript.IndicatorBase
+	{
+		public ATR ATR(int period)
+		{
+			return CacheIndicator<ATR>(indicator => indicator.Period = period, period);
+		}
+	}
+}
+
+#endregion

@@ -54,3 +54,18 @@ namespace NinjaTrader.NinjaScript.Indicators
         }
     }
 }
+
+#region NinjaScript generated code. Neither change nor remove.
+
+namespace NinjaTrader.NinjaScript.Indicators
+{
+	public partial class Indicator : NinjaTrader.NinjaScript.IndicatorBase
+	{
+		public VOL VOL()
+		{
+			return CacheIndicator<VOL>(indicator => { });
+		}
+	}
+}
+
+#endregion
