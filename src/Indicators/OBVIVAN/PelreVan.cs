@@ -466,7 +466,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 			if (CurrentBar < 16) 
 			return;
 
-			for (int i = 0; i < 15; i++) 
+			for (int i = 1; i < 15; i++) 
 			averageVol 									= averageVol + VOL()[i];
 			averageVol 									/= 15;
 		
@@ -546,12 +546,12 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN
 
 					if (bDisplayHighVolumeAlert)
 					{
-					// In this mode the activation time is re-set here with a fixed 8 minutes, not
-					// with the Activation in Minutes setting. It is re-set only when a heavy bar
+					// In this mode the activation time is re-set here with the Activation in
+					// Minutes setting too. It is re-set only when a heavy bar
 					// lands on the market-open minute.
 					if(dMarketOpen.Hour == Time[0].Hour)
 					if(dMarketOpen.Minute == Time[0].Minute)
-					nOATIME 										= Time[0].AddMinutes(8).ToOADate();
+					nOATIME 										= Time[0].AddMinutes(nMarketOpenAlertActivation).ToOADate();
 
 					if(Time[0].ToOADate() > nOATIME)
 					if (nPaintCount == 0)										
