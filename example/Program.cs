@@ -43,12 +43,12 @@ namespace Example
 			foreach (string setting in args.Skip(2))
 			{
 				string[] pair = setting.Split('=', 2);
-				PropertyInfo property = type.GetProperty(pair[0]);
 				if (pair[0] == "InstrumentType")
 				{
 					bars.Instrument.MasterInstrument.InstrumentType = Enum.Parse<InstrumentType>(pair[1]);
 					continue;
 				}
+				PropertyInfo property = type.GetProperty(pair[0]);
 				if (property == null || !property.CanWrite)
 					return Refuse(type.Name + " has no setting " + pair[0] + ".");
 				object value = property.PropertyType.IsEnum ? Enum.Parse(property.PropertyType, pair[1]) : Convert.ChangeType(pair[1], property.PropertyType);

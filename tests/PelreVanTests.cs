@@ -71,16 +71,16 @@ namespace Tests
 		[Fact]
 		public void PercentageModeMarksAHeavyBarWithOvalSoundAndLinesWhenTheAtrIsWide()
 		{
-			PelreVan marked = Run(new PelreVan { DisplayHighVolumeAlert = true, DisplayHighVolumeAlertLines = true }, ten, 8, 3000);
+			PelreVan marked = Run(new PelreVan { DisplayHighVolumeAlert = true, DisplayHighVolumeAlertLines = true, VolumeAlertColor = Brushes.Coral, CircleOpacity = 30 }, ten, 8, 3000);
 
 			Assert.Equal((16, "alert.wav"), Assert.Single(marked.Sounds));
 			Ellipse oval = Assert.IsType<Ellipse>(marked.DrawObjects["HighVolume16"]);
 			Assert.Equal((15, 96.0, 17, 104.0), (oval.StartBar, oval.StartY, oval.EndBar, oval.EndY));
-			Assert.Equal((Brushes.Blue, Brushes.Blue, 10), (oval.Brush, oval.AreaBrush, oval.AreaOpacity));
+			Assert.Equal((Brushes.Coral, Brushes.Coral, 30), (oval.Brush, oval.AreaBrush, oval.AreaOpacity));
 			Line top = Assert.IsType<Line>(marked.DrawObjects["Top16"]);
 			Line bottom = Assert.IsType<Line>(marked.DrawObjects["Botton16"]);
-			Assert.Equal((16, 104.0, 21, 104.0, Brushes.Blue), (top.StartBar, top.StartY, top.EndBar, top.EndY, top.Brush));
-			Assert.Equal((16, 96.0, 21, 96.0, Brushes.Blue), (bottom.StartBar, bottom.StartY, bottom.EndBar, bottom.EndY, bottom.Brush));
+			Assert.Equal((16, 104.0, 21, 104.0, Brushes.Coral), (top.StartBar, top.StartY, top.EndBar, top.EndY, top.Brush));
+			Assert.Equal((16, 96.0, 21, 96.0, Brushes.Coral), (bottom.StartBar, bottom.StartY, bottom.EndBar, bottom.EndY, bottom.Brush));
 
 			PelreVan narrow = Run(new PelreVan { DisplayHighVolumeAlert = true, DisplayHighVolumeAlertLines = true }, ten, 4, 3000);
 			Assert.Equal(new[] { "HighVolume16" }, narrow.DrawObjects.Keys);
