@@ -43,6 +43,8 @@ namespace Example
 			foreach (string setting in args.Skip(2))
 			{
 				string[] pair = setting.Split('=', 2);
+				if (pair.Length < 2)
+					return Refuse("A setting takes the form Name=Value: " + setting + ".");
 				if (pair[0] == "InstrumentType")
 				{
 					bars.Instrument.MasterInstrument.InstrumentType = Enum.Parse<InstrumentType>(pair[1]);
