@@ -39,19 +39,19 @@ namespace NinjaTrader.NinjaScript.Indicators
 
         protected override void OnBarUpdate()
         {
-          double high1 = High[0];
-          double low1 = Low[0];
+          double high0 = High[0];
+          double low0 = Low[0];
 
           // The first bar has no previous close, so its true range is just high minus low.
           if (CurrentBar == 0)
           {
-            Value[0] = high1 - low1;
+            Value[0] = high0 - low0;
             return;
           }
 
           double close1 = Close[1];
 
-          var tr = Math.Max(Math.Abs(low1 - close1), Math.Max(high1 - low1, Math.Abs(high1 - close1)));
+          var tr = Math.Max(Math.Abs(low0 - close1), Math.Max(high0 - low0, Math.Abs(high0 - close1)));
           // For early bars the divisor is the bar count, not Period. For example, with Period 4 on
           // bar 1, a prior value of 2 and a true range of 4, the result is (1×2+4)/2 = 3.
           Value[0] = ((Math.Min(CurrentBar + 1, Period) - 1) * Value[1] + tr) / Math.Min(CurrentBar + 1, Period);
